@@ -1,0 +1,45 @@
+using System;
+using Microsoft.SharePoint.Administration;
+using SharePoint.Security.ConfigAnalyzer.Engine.Base;
+using SharePoint.Security.ConfigAnalyzer.Engine.Common;
+
+namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Others
+{
+    public class FarmServices : BaseRule
+    {
+        public FarmServices()
+        {
+            RuleInfo = new RuleInfo()
+            {
+                Title = "Farm Services",
+                Description = "Services running on different farm nodes",
+                ExpectedValue = "Should have limited number of services running on farm"
+            };
+        }
+
+        public override void Validate()
+        {
+            var farm = ObjectHelper.Farm;
+
+            // Appends one header line per server, then one line per service instance that is
+            // neither Disabled nor Offline.
+            foreach (SPServer farmMemeber in farm.Servers)
+            {
+                // CurrentValue is appended to, so it begins with a newline, and calling Validate
+                // twice repeats the listing.
+                CurrentValue += Environment.NewLine + string.Format("Services on {0}:", farmMemeber.Name);
+                foreach (SPServiceInstance spServiceInstance in farmMemeber.ServiceInstances)
+                {
+                    if (spServiceInstance.Status != SPObjectStatus.Disabled
+                        && spServiceInstance.Status != SPObjectStatus.Offline)
+                    {
+                        CurrentValue += Environment.NewLine + string.Format("{0}-[Status:{1}]", spServiceInstance.TypeName, spServiceInstance.Status);
+                    }
+                }
+            }
+
+            // Always inconclusive: the listing is for a person to judge, and no count is compared.
+            Status = Status.InConclusive;
+        }
+    }
+}
