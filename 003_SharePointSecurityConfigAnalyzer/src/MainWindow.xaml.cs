@@ -4,7 +4,6 @@ using System.Windows.Controls;
 
 using System.ComponentModel;
 using SharePoint.Security.ConfigAnalyzer.Client.Views;
-using SharePoint.Security.ConfigAnalyzer.Engine.Rule;
 using SharePoint.Security.ConfigAnalyzer.Engine.Common;
 
 namespace SharePoint.Security.ConfigAnalyzer.Client

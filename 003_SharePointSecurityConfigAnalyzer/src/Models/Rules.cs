@@ -1,5 +1,4 @@
 using System.Collections.ObjectModel;
-using SharePoint.Security.ConfigAnalyzer.Engine.Rule;
 using SharePoint.Security.ConfigAnalyzer.Engine.Base;
 
 namespace SharePoint.Security.ConfigAnalyzer.Client.Models

@@ -1,11 +1,18 @@
+using System;
 using System.Windows;
+using SharePoint.Security.ConfigAnalyzer.Client;
 
 namespace SampleClient
 {
     /// <summary>
-    /// Application class with no members of its own.
+    /// Application class; Main starts it with the main window.
     /// </summary>
     public class App : Application { 
 
+        [STAThread]
+        public static void Main()
+        {
+            new App().Run(new MainWindow());
+        }
     }
 }
