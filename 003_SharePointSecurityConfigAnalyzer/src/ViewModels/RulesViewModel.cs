@@ -85,9 +85,8 @@ namespace SharePoint.Security.ConfigAnalyzer.Client.ViewModels
 
 
             }
-            // Adds only the Seconds component of the elapsed time, which wraps at 60; a 75 second
-            // scan adds 15.
-            ObjectHelper.TimeTaken = ObjectHelper.TimeTaken + timer.Elapsed.Seconds;
+            // Adds the whole elapsed seconds, as PreFetch counts them.
+            ObjectHelper.TimeTaken = ObjectHelper.TimeTaken + (int)timer.Elapsed.TotalSeconds;
             timer.Stop();
         }
 

@@ -73,23 +73,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Client.Views
             increment = rules.Any() ? 100/rules.Count() : 100;
 
             // Runs off the UI thread and updates rule rows the grid is bound to.
-            foreach (var ruleObj in viewModel.Rules.Where(i => i.IsSelected == true))
-            {
-
-                try
-                {
-                    ruleObj.RuleObj.Validate();
-                    ruleObj.CurrentValue = ruleObj.RuleObj.CurrentValue;
-                    ruleObj.Status = ruleObj.RuleObj.Status.ToString();
-                }
-                catch (Exception ex)
-                {
-
-
-                    ruleObj.CurrentValue = string.Format("Error occurred while trying to fetch value. Error: {0}", ex.ToString());
-                    ruleObj.Status = "InConclusive";
-                }
-            }
+            viewModel.Scan();
 
             BackgroundWorker worker = sender as BackgroundWorker;
             // One report after all rules finish; its handler runs on the UI thread and only hides
