@@ -41,6 +41,14 @@ namespace Microsoft.SharePoint.Administration
         public List<SPServer> Servers { get; set; }
 
         public List<string> ManagedAccounts { get; set; }
+
+        /// <summary>
+        /// Every web application of the farm's web services.
+        /// </summary>
+        internal IEnumerable<SPWebApplication> WebApplications
+        {
+            get { return Services.OfType<SPWebService>().SelectMany(s => s.WebApplications); }
+        }
     }
 
     public class SPServiceCollection : List<SPService>
@@ -160,8 +168,7 @@ namespace Microsoft.SharePoint.Administration
         {
             get
             {
-                return SPFarm.Local.Services.OfType<SPWebService>()
-                    .SelectMany(s => s.WebApplications).OfType<SPAdministrationWebApplication>().FirstOrDefault();
+                return SPFarm.Local.WebApplications.OfType<SPAdministrationWebApplication>().FirstOrDefault();
             }
         }
     }

@@ -19,8 +19,7 @@ namespace Microsoft.SharePoint
         /// </summary>
         public SPSite(string url)
         {
-            var site = SPFarm.Local.Services.OfType<SPWebService>()
-                .SelectMany(s => s.WebApplications).SelectMany(w => w.Sites).FirstOrDefault(s => s.Url == url);
+            var site = SPFarm.Local.WebApplications.SelectMany(w => w.Sites).FirstOrDefault(s => s.Url == url);
             if (site == null)
             {
                 throw new FileNotFoundException("No site collection at " + url);
