@@ -57,7 +57,8 @@ namespace SharePoint.Security.ConfigAnalyzer.Tests
 
             var antivirus = ruleSets.Single(s => s.Title == "Antivirus");
             var settings = ObjectHelper.AvSettings;
-            settings.AllowDownload = settings.CleaningEnabled = settings.DownloadScanEnabled = settings.UploadScanEnabled = true;
+            settings.AllowDownload = false;
+            settings.CleaningEnabled = settings.DownloadScanEnabled = settings.UploadScanEnabled = true;
             antivirus.Validate();
             Assert.Equal(Status.Pass, antivirus.OverAllStatus);
             settings.CleaningEnabled = false;

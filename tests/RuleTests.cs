@@ -14,7 +14,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Tests
     public class AntivirusRuleTests
     {
         [Fact]
-        public void EachRulePassesWithItsOwnSettingOn()
+        public void EachRuleFollowsItsOwnSettingAndAllowingDownloadFails()
         {
             var settings = ObjectHelper.AvSettings;
             var setters = new Dictionary<string, Action<bool>>
@@ -36,7 +36,9 @@ namespace SharePoint.Security.ConfigAnalyzer.Tests
                 foreach (var other in setters.Keys)
                 {
                     var row = viewModel.Row(other);
-                    Assert.Equal(other == title ? "Pass Enabled" : "Fail Not Enabled", row.Status + " " + row.CurrentValue);
+                    var on = other == title;
+                    var pass = other == "AllowDownload" ? !on : on;
+                    Assert.Equal((pass ? "Pass " : "Fail ") + (on ? "Enabled" : "Not Enabled"), row.Status + " " + row.CurrentValue);
                 }
             }
         }

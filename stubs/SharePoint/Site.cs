@@ -8,7 +8,7 @@ using Microsoft.SharePoint.Administration;
 
 namespace Microsoft.SharePoint
 {
-    public class SPSite
+    public class SPSite : IDisposable
     {
         public SPSite()
         {
@@ -45,15 +45,26 @@ namespace Microsoft.SharePoint
         {
             return AllWebs[0];
         }
+
+        /// <summary>
+        /// Nothing to release: the stand-in holds plain data.
+        /// </summary>
+        public void Dispose()
+        {
+        }
     }
 
-    public class SPWeb
+    public class SPWeb : IDisposable
     {
         public string Url { get; set; }
 
         public List<SPUser> Users { get; set; }
 
         public SPGroupCollection SiteGroups { get; set; }
+
+        public void Dispose()
+        {
+        }
     }
 
     public class SPGroupCollection : List<SPGroup>

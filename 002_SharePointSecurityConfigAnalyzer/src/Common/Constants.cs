@@ -44,7 +44,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Common
             RuleInfos.Add(AntiVirusAllowDownload, new RuleInfo
                                                             {
                                                                 Description = "Antivirus allows download",
-                                                                ExpectedValue = "Enabled",
+                                                                ExpectedValue = "Not Enabled",
                                                                 Title = AntiVirusAllowDownload
                                                             });
         }

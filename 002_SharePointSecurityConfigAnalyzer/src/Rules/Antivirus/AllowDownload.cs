@@ -16,15 +16,15 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Antivirus
         {
             var avSettings = ObjectHelper.AvSettings;
 
-            // Passes only when the farm setting is true; any other value is Fail.
+            // Letting users download infected documents fails; blocking them passes.
             if (avSettings.AllowDownload)
             {
-                Status = Status.Pass;
+                Status = Status.Fail;
                 CurrentValue = "Enabled";
             }
             else
             {
-                Status = Status.Fail;
+                Status = Status.Pass;
                 CurrentValue = "Not Enabled";
             }
         }

@@ -38,9 +38,8 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Diagnostic
             // Example: C:
             var sysDrive = Environment.SystemDirectory.Split("\\".ToArray())[0];
 
-            // Case-sensitive prefix test, so "c:\logs" is not caught when the system drive is
-            // "C:".
-            if (path.StartsWith(sysDrive))
+            // Drive letters ignore case, so "c:\logs" is on the system drive "C:".
+            if (path.StartsWith(sysDrive, StringComparison.InvariantCultureIgnoreCase))
             {
                 Status = Status.Fail;
             }

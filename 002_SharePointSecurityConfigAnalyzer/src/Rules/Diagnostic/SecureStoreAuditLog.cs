@@ -23,12 +23,12 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Diagnostic
         public override void Validate()
         {
             SPFarm farm = ObjectHelper.Farm;
-            // First throws if no service has this type name.
-            var sss = farm.Services.Where(s => s.TypeName == "Secure Store Service").First();
+            // Null if no service has this type name, and then there is no application either.
+            var sss = farm.Services.Where(s => s.TypeName == "Secure Store Service").FirstOrDefault();
             // SingleOrDefault throws if two applications match and gives null if none do.
-            var ssa = (from a in sss.Applications.ToList()
-                       where a.TypeName.Equals("Secure Store Service Application")
-                       select a).SingleOrDefault();
+            var ssa = sss == null ? null : (from a in sss.Applications.ToList()
+                                            where a.TypeName.Equals("Secure Store Service Application")
+                                            select a).SingleOrDefault();
             // When there is no matching application, Status and CurrentValue are left unset.
             if (ssa is SecureStoreServiceApplication)
             {

@@ -21,7 +21,9 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Others
             var webApplication = ObjectHelper.SPAdministrationWeb;
             // Only the first site collection of the admin web application is checked; an empty
             // collection throws here.
-            var url = webApplication.Sites[0].Url;
+            var site = webApplication.Sites[0];
+            var url = site.Url;
+            site.Dispose();
             if (url.StartsWith("https://") || url.StartsWith("HTTPS://"))
             {
                 Status = Status.Pass;

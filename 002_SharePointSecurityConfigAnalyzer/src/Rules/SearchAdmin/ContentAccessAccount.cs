@@ -49,14 +49,17 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
             // Runs elevated so that the Farm Administrators group of the admin site can be read.
             SPSecurity.RunWithElevatedPrivileges(delegate()
             {
-                var farmAdmins =
-                    SPAdministrationWebApplication.Local.Sites[0].AllWebs[0].SiteGroups["Farm Administrators"];
-                foreach (SPUser user in farmAdmins.Users)
+                using (var site = SPAdministrationWebApplication.Local.Sites[0])
+                using (var web = site.AllWebs[0])
                 {
-                    if (user.LoginName.Equals(defaultGatheringAccount, StringComparison.InvariantCultureIgnoreCase))
+                    var farmAdmins = web.SiteGroups["Farm Administrators"];
+                    foreach (SPUser user in farmAdmins.Users)
                     {
-                        isFarmAdmin = true;
-                        break;
+                        if (user.LoginName.Equals(defaultGatheringAccount, StringComparison.InvariantCultureIgnoreCase))
+                        {
+                            isFarmAdmin = true;
+                            break;
+                        }
                     }
                 }
             });

@@ -46,13 +46,16 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
             // Runs elevated, and the count is taken from the first web of the first admin site.
             SPSecurity.RunWithElevatedPrivileges(delegate()
             {
-                var farmAdmins =
-                    SPAdministrationWebApplication.Local.Sites[0].AllWebs[0].SiteGroups["Farm Administrators"];
-                foreach (SPUser user in farmAdmins.Users)
+                using (var site = SPAdministrationWebApplication.Local.Sites[0])
+                using (var web = site.AllWebs[0])
                 {
-                    farmAdminList.Add(user);
+                    var farmAdmins = web.SiteGroups["Farm Administrators"];
+                    foreach (SPUser user in farmAdmins.Users)
+                    {
+                        farmAdminList.Add(user);
+                    }
+                    farmAdminCount = farmAdminList.Count();
                 }
-                farmAdminCount = farmAdminList.Count();
 
 
             });

@@ -59,16 +59,18 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
                                 // The name is set before opening, so a failure to open logs the
                                 // site URL, and a later failure logs the web URL.
                                 siteName = site.Url;
-                                var siteCollection = new SPSite(site.Url);
-                                var web = siteCollection.OpenWeb();
-                                siteName = web.Url;
-                                // An admin of several site collections is counted once for each,
-                                // so the figure is a sum, not a count of distinct accounts.
-                                foreach (SPUser user in web.Users)
+                                using (var siteCollection = new SPSite(site.Url))
+                                using (var web = siteCollection.OpenWeb())
                                 {
-                                    if (user.IsSiteAdmin)
+                                    siteName = web.Url;
+                                    // An admin of several site collections is counted once for
+                                    // each, so the figure is a sum, not a count of distinct accounts.
+                                    foreach (SPUser user in web.Users)
                                     {
-                                        siteCollectionAdmins++;
+                                        if (user.IsSiteAdmin)
+                                        {
+                                            siteCollectionAdmins++;
+                                        }
                                     }
                                 }
                             }
@@ -76,6 +78,10 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
                             {
                                 logFile.Error("Site Collection Administrators Rule - Access denied for : " + siteName);
                                 AccessIssue = ". Refer log file for sites with Access Issues";
+                            }
+                            finally
+                            {
+                                site.Dispose();
                             }
                         }
                     }
