@@ -56,12 +56,19 @@ namespace SharePoint.Security.ConfigAnalyzer.Client.Views
             pbStatus.IsIndeterminate = true;
             pbStatus.Visibility = System.Windows.Visibility.Visible;
             pbStatus.Value = 0;
-            // A new worker per click, so a second click starts a second scan over the same rows.
+            // A new worker per click; Scan stays off until it completes, so one scan runs at a time.
+            cmdScan.IsEnabled = false;
             BackgroundWorker worker = new BackgroundWorker();
             worker.WorkerReportsProgress = true;
             worker.DoWork += new DoWorkEventHandler(worker_DoWork);
             worker.ProgressChanged += new ProgressChangedEventHandler(worker_ProgressChanged);
+            worker.RunWorkerCompleted += new RunWorkerCompletedEventHandler(worker_RunWorkerCompleted);
             worker.RunWorkerAsync();
+        }
+
+        void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        {
+            cmdScan.IsEnabled = true;
         }
 
         void worker_DoWork(object sender, DoWorkEventArgs e)
