@@ -14,17 +14,17 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine
         /// </summary>
         public static WebAppInfo GetCentralAdminInfo()
         {
-            var centraAdministrationWebApp = ObjectHelper.SPAdministrationWeb;
+            var centralAdministrationWebApp = ObjectHelper.SPAdministrationWeb;
 
-            if (centraAdministrationWebApp == null ||
-                centraAdministrationWebApp.Sites == null ||
-                centraAdministrationWebApp.Sites.Count == 0)
+            if (centralAdministrationWebApp == null ||
+                centralAdministrationWebApp.Sites == null ||
+                centralAdministrationWebApp.Sites.Count == 0)
             {
                 throw new InvalidOperationException("Could not find sites in web application");
             }
 
             //First site is the central administration site
-            var centralAdministrationSite = centraAdministrationWebApp.Sites[0];
+            var centralAdministrationSite = centralAdministrationWebApp.Sites[0];
 
             return new WebAppInfo
                         {
@@ -39,17 +39,17 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine
         /// </summary>
         public static ContentDatabaseInfo GetContentDBInfo()
         {
-            var centraAdministrationWebApp = ObjectHelper.SPAdministrationWeb;
+            var centralAdministrationWebApp = ObjectHelper.SPAdministrationWeb;
 
-            if (centraAdministrationWebApp == null ||
-                centraAdministrationWebApp.Sites == null ||
-                centraAdministrationWebApp.Sites.Count == 0)
+            if (centralAdministrationWebApp == null ||
+                centralAdministrationWebApp.Sites == null ||
+                centralAdministrationWebApp.Sites.Count == 0)
             {
                 throw new InvalidOperationException("Could not find sites in web application");
             }
 
             //First site is the central administration site
-            var centralAdministrationSite = centraAdministrationWebApp.Sites[0];
+            var centralAdministrationSite = centralAdministrationWebApp.Sites[0];
 
             var contentDatabase = centralAdministrationSite.ContentDatabase;
 

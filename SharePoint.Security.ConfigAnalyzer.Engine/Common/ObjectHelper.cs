@@ -33,7 +33,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Common
             var avSettings = ObjectHelper.AvSettings;
             var cdConfig = ObjectHelper.CDConfiguration;
             var diagnostics = ObjectHelper.Diagnostics;
-            var usageManger = ObjectHelper.UsageManager;
+            var usageManager = ObjectHelper.UsageManager;
             var formsService = ObjectHelper.FormsService;
             var spAdministrationWeb = ObjectHelper.SPAdministrationWeb;
 

@@ -24,12 +24,12 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Others
             // Appends one header line per server, then one line per service instance that is
             // neither Disabled nor Offline.
             CurrentValue = string.Empty;
-            foreach (SPServer farmMemeber in farm.Servers)
+            foreach (SPServer farmMember in farm.Servers)
             {
                 // CurrentValue is appended to, so it begins with a newline; each Validate starts
                 // it afresh above.
-                CurrentValue += Environment.NewLine + string.Format("Services on {0}:", farmMemeber.Name);
-                foreach (SPServiceInstance spServiceInstance in farmMemeber.ServiceInstances)
+                CurrentValue += Environment.NewLine + string.Format("Services on {0}:", farmMember.Name);
+                foreach (SPServiceInstance spServiceInstance in farmMember.ServiceInstances)
                 {
                     if (spServiceInstance.Status != SPObjectStatus.Disabled
                         && spServiceInstance.Status != SPObjectStatus.Offline)

@@ -37,11 +37,11 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
 
         public override void Validate()
         {
-            var logFile = Logger.Log;
+            var log = Logger.Log;
             string siteName = string.Empty;
             var siteCollectionAdmins = 0;
             var spFarm = ObjectHelper.Farm;
-            var AccessIssue = string.Empty;
+            var accessIssue = string.Empty;
             foreach (SPService spService in spFarm.Services)
             {
                 if (spService is SPWebService)
@@ -76,8 +76,8 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
                             }
                             catch (UnauthorizedAccessException)
                             {
-                                logFile.Error("Site Collection Administrators Rule - Access denied for : " + siteName);
-                                AccessIssue = ". Refer log file for sites with Access Issues";
+                                log.Error("Site Collection Administrators Rule - Access denied for : " + siteName);
+                                accessIssue = ". Refer log file for sites with Access Issues";
                             }
                             finally
                             {
@@ -99,7 +99,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.SearchAdmin
             }
 
             // Adds a pointer to the log when any site was skipped.
-            CurrentValue = siteCollectionAdmins.ToString() + AccessIssue;
+            CurrentValue = siteCollectionAdmins.ToString() + accessIssue;
         }
     }   
 }
