@@ -10,8 +10,8 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Common
         public const string AntiVirusAllowDownload = "AllowDownload";
 
         /// <summary>
-        /// Keyed by rule name; the antivirus rule constructors look up these keys, so renaming a
-        /// constant breaks lookup. Adding a duplicate key throws during static setup.
+        /// Keyed by rule name; the antivirus rule constructors look up these keys. Adding a
+        /// duplicate key throws during static setup.
         /// </summary>
         public static Dictionary<string, RuleInfo> RuleInfos;
 

@@ -9,7 +9,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Antivirus
         {
             // The key must exist in Constants.RuleInfos or the constructor throws
             // KeyNotFoundException.
-            this.RuleInfo = Constants.RuleInfos["AllowDownload"];
+            this.RuleInfo = Constants.RuleInfos[Constants.AntiVirusAllowDownload];
         }
 
         public override void Validate()

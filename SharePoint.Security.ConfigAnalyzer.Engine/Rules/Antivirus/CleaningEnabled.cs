@@ -8,7 +8,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Antivirus
         public CleaningEnabled()
         {
             // Key must be present in Constants.RuleInfos, else construction throws.
-            this.RuleInfo = Constants.RuleInfos["CleaningEnabled"];
+            this.RuleInfo = Constants.RuleInfos[Constants.AntiVirusCleaningEnabled];
         }
 
         public override void Validate()

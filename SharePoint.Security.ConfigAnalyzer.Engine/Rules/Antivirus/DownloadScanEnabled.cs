@@ -8,7 +8,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Antivirus
         public DownloadScanEnabled()
         {
             // Key must be present in Constants.RuleInfos, else construction throws.
-            this.RuleInfo = Constants.RuleInfos["DownloadScanEnabled"];
+            this.RuleInfo = Constants.RuleInfos[Constants.AntiVirusDownloadScanEnabled];
         }
 
         public override void Validate()

@@ -8,7 +8,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Antivirus
         public UploadScanEnabled()
         {
             // Key must be present in Constants.RuleInfos, else construction throws.
-            this.RuleInfo = Constants.RuleInfos["UploadScanEnabled"];
+            this.RuleInfo = Constants.RuleInfos[Constants.AntiVirusUploadScanEnabled];
         }
 
         public override void Validate()
