@@ -39,39 +39,35 @@ namespace SharePoint.Security.ConfigAnalyzer.Client
         }
         void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
+            try
             {
 
-                try
+                // Runs on the UI thread, so controls may be touched here.
+                ProgressPanel.Visibility = System.Windows.Visibility.Collapsed;
+                if (e.Error != null)
                 {
 
-                    // Runs on the UI thread, so controls may be touched here.
-                    ProgressPanel.Visibility = System.Windows.Visibility.Collapsed;
-                    if (e.Error != null)
-                    {
-
-                        MessageBox.Show(string.Format("Oops! we encountered an error performing the operation. Please check if you have required permissions. {0} Error: {1}", Environment.NewLine, e.Error.Message), "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                        // Exits the process before the summary and rule views are built, since
-                        // those read the data that failed to load.
-                        Environment.Exit(0);
-                    }
-                    // Building these views reads farm data and rule sets on the UI thread; errors
-                    // land in the catch below.
-                    FarmSummary fs = new FarmSummary();
-                    Rules rules = new Rules();
-                    
-                    SummaryContentControl.Content = fs;
-                    RulesContentControl.Content = rules;
-                    panel1.Visibility = System.Windows.Visibility.Visible;
-
-
-
+                    MessageBox.Show(string.Format("Oops! we encountered an error performing the operation. Please check if you have required permissions. {0} Error: {1}", Environment.NewLine, e.Error.Message), "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    // Exits the process before the summary and rule views are built, since
+                    // those read the data that failed to load.
+                    Environment.Exit(0);
                 }
+                // Building these views reads farm data and rule sets on the UI thread; errors
+                // land in the catch below.
+                FarmSummary fs = new FarmSummary();
+                Rules rules = new Rules();
+                
+                SummaryContentControl.Content = fs;
+                RulesContentControl.Content = rules;
+                panel1.Visibility = System.Windows.Visibility.Visible;
 
-                catch (Exception ex)
-                {
-                    MessageBox.Show(string.Format("Oops! we encountered an error performing the operation. Please check if you have required permissions. {0} Error: {1}", Environment.NewLine, ex.Message), "Error", MessageBoxButton.OK, MessageBoxImage.Error);
-                }
 
+
+            }
+
+            catch (Exception ex)
+            {
+                MessageBox.Show(string.Format("Oops! we encountered an error performing the operation. Please check if you have required permissions. {0} Error: {1}", Environment.NewLine, ex.Message), "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
         }
 

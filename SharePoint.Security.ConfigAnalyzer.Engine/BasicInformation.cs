@@ -75,29 +75,23 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine
         {
             var result = new List<WebAppInfo>();
 
-            // OfType already filters to web services, so the later cast always succeeds.
             var spServices = ObjectHelper.Farm.Services.OfType<SPWebService>();
 
-            foreach (SPService spService in spServices)
+            foreach (SPWebService spWebService in spServices)
             {
-                var spWebService = spService as SPWebService;
+                var webApplications = spWebService.WebApplications;
 
-                if (spWebService != null)
+                foreach (SPWebApplication webApp in webApplications)
                 {
-                    var webApplications = spWebService.WebApplications;
-
-                    foreach (SPWebApplication webApp in webApplications)
-                    {
-                        // Only the Default zone URL is reported; other zones of the same
-                        // application are not listed.
-                        Uri uri = webApp.GetResponseUri(SPUrlZone.Default);
-                        result.Add(new WebAppInfo
-                                        {
-                                            DisplayName = webApp.Name,
-                                            Port = uri.Port,
-                                            Url = Microsoft.SharePoint.Utilities.SPHttpUtility.NoEncode(uri)
-                                        });
-                    }
+                    // Only the Default zone URL is reported; other zones of the same
+                    // application are not listed.
+                    Uri uri = webApp.GetResponseUri(SPUrlZone.Default);
+                    result.Add(new WebAppInfo
+                                    {
+                                        DisplayName = webApp.Name,
+                                        Port = uri.Port,
+                                        Url = Microsoft.SharePoint.Utilities.SPHttpUtility.NoEncode(uri)
+                                    });
                 }
             }
 

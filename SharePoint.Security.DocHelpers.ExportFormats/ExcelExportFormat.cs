@@ -121,14 +121,12 @@ namespace SharePoint.Security.DocHelpers.ExportFormats
 
             foreach (KeyValuePair<string, string> item in summaryData)
             {
-                var key = item.Key;
-                var value = item.Value;
                 var newRow = new Row {RowIndex = (uint)rowIndex};
 
-                var labelCell = CreateExcelCell(rowIndex, "A", key, style);
+                var labelCell = CreateExcelCell(rowIndex, "A", item.Key, style);
                 newRow.AppendChild(labelCell);
 
-                var valueCell = CreateExcelCell(rowIndex, "B", value, style);
+                var valueCell = CreateExcelCell(rowIndex, "B", item.Value, style);
                 newRow.AppendChild(valueCell);
 
                 sheetData.AppendChild(newRow);

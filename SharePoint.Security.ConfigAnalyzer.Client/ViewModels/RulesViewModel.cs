@@ -95,8 +95,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Client.ViewModels
         public string  ExportToExcel()
         {
             ExcelExportFormat excel = new ExcelExportFormat();
-           string  fileName= excel.Export(CreateSummaryData(),CreateRuleDataForExport());
-           return fileName;
+            return excel.Export(CreateSummaryData(), CreateRuleDataForExport());
 
 
         }
@@ -106,8 +105,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Client.ViewModels
         /// </summary>
         public IEnumerable<RuleData> CreateRuleDataForExport()
         {
-            List<RuleData> records = new List<RuleData>();
-            records = Rules.Select(c => new RuleData()
+            List<RuleData> records = Rules.Select(c => new RuleData()
                         {
                             Group = c.GroupName,
                             CurrentVal = c.CurrentValue,

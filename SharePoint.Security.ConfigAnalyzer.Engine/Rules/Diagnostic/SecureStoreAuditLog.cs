@@ -36,8 +36,7 @@ namespace SharePoint.Security.ConfigAnalyzer.Engine.Rules.Diagnostic
                 // Read by reflection, because the property may not be public; a missing property
                 // gives null and the next call throws.
                 var property = sssa.GetType().GetProperty("AuditEnabled", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
-                var auditVal = property.GetValue(sssa, null);
-                bool auditEnabled = (bool)auditVal;
+                bool auditEnabled = (bool)property.GetValue(sssa, null);
 
                 if (auditEnabled)
                 {
